@@ -41,6 +41,7 @@ namespace IPFinder
 					{
 						strIpaddress = getunicastipaddress(adapter); // 無線LANアダプタ
 					}
+					rk.Close();
 				}
 				if (!string.IsNullOrEmpty(strIpaddress))
 				{
