@@ -2,7 +2,6 @@ using Microsoft.Win32;
 using System;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
-using System.Runtime.CompilerServices;
 namespace IPFinder
 {
 	internal static class Module1
